@@ -20,6 +20,7 @@ namespace GameFramework.Ads
         private Networks.BannerPosition _bannerPosition;
         private AdState _rewarded;
         private HandleCoroutine _handle;
+        private Coroutine _bannerProcess;
 
         private DataSessionAds _session;
         private ModuleState _state;
@@ -72,7 +73,7 @@ namespace GameFramework.Ads
 
             // Starts right away when consent isn't required or an answer is already stored.
             // Otherwise it waits for OnAwake, the country event or SetConsent.
-            if (!_data.RequestConsent || _session.Consent != AdsConsent.None)
+            if (!_data.RequestConsent || _session.Consent != AdsConsent.Request)
             {
                 Init();
             }
@@ -156,9 +157,9 @@ namespace GameFramework.Ads
         {
             Debug.Log("Set GPRP Consent ads: " + hasConsent);
 
-            // Storing any answer other than None lets the next constructor call Init without
+            // Storing any answer other than Request lets the next constructor call Init without
             // asking again.
-            _session.Consent = hasConsent ? AdsConsent.Ban : AdsConsent.Allow;
+            _session.Consent = hasConsent ? AdsConsent.Consent : AdsConsent.Ban;
 
             Init();
         }
@@ -254,9 +255,8 @@ namespace GameFramework.Ads
             // Only interstitials and the banner are switched off; rewarded videos stay available.
             _session.Disabled = true;
             _interstitail = AdState.Disable;
-            _banner = AdState.Disable;
-
             HideBanner();
+            _banner = AdState.Disable;
         }
         #endregion
 
@@ -303,7 +303,7 @@ namespace GameFramework.Ads
                 }
             }
 
-            _handle.StartCoroutine(BannerProcess(position));
+            _bannerProcess = _handle.StartCoroutine(BannerProcess(position));
         }
 
         /// <summary>
@@ -312,7 +312,7 @@ namespace GameFramework.Ads
         public void HideBanner()
         {
             Debug.Log("#Ads: Banner process STOP");
-            _handle.StopCoroutine("BannerProcess");
+            _handle.StopCoroutine(_bannerProcess);
             _banner = AdState.Closed;
 
             foreach (var e in _data.Networks)
@@ -393,7 +393,7 @@ namespace GameFramework.Ads
 
             _banner = AdState.Ready;
             Debug.Log("#Ads: Banner process SUCCESS");
-            _handle.StartCoroutine(BannerProcess(position));
+            _bannerProcess = _handle.StartCoroutine(BannerProcess(position));
         }
 
         /// <summary>

@@ -319,7 +319,7 @@ namespace GameFramework.Core
                     continue;
                 }
 
-                _objects.RemoveAt(i);
+                Remove(_objects[i]);
             }
             // The scene UI is gone, so a dummy stands in and Ready is withheld until a new UI
             // reports ready.
@@ -364,7 +364,7 @@ namespace GameFramework.Core
         public void SaveSession(DataSession data)
         {
             var json = JsonUtility.ToJson(data);
-            PlayerPrefs.SetString(data.GetType().Name, json);
+            PlayerPrefs.SetString(data.GetName(), json);
         }
 
         public void LoadSession(DataSession data)

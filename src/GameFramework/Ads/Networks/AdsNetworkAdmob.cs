@@ -43,7 +43,7 @@ namespace GameFramework.Ads.Networks
         private AdmobKeys _iosKeys = new AdmobKeys();
 
         /// <summary>
-        /// When true, every request carries the npa=1 extra. Init sets it from hasConsent.
+        /// When true, every request carries the npa=1 extra. Init sets it when there is no consent.
         /// </summary>
         private bool _npa = false;
 
@@ -248,7 +248,7 @@ namespace GameFramework.Ads.Networks
         public override void Init(IAdNetworkEvents events, bool hasConsent)
         {
             base.Init(events, hasConsent);
-            _npa = hasConsent;
+            _npa = !hasConsent;
 
             // Initialize runs before any ad object is created below.
             MobileAds.Initialize(keys.App);

@@ -1,0 +1,19 @@
+using System;
+
+namespace GameFramework
+{
+    /// <summary>
+    /// Base of the session data the core saves to and loads from PlayerPrefs.
+    /// </summary>
+    [Serializable]
+    public abstract class DataSession : IGlobal
+    {
+        /// <summary>
+        /// The PlayerPrefs key; GameCore saves under the type name, so this must stay the same.
+        /// </summary>
+        public virtual string GetName()
+        {
+            return GetType().Name;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace GameFramework.Sounds
+{
+    /// <summary>
+    /// Marks a string field as the name of a sound clip of Resources/Sounds.
+    /// </summary>
+    public class GameSound : PropertyAttribute
+    {
+    }
+}

@@ -1,0 +1,243 @@
+// Stand-in for the missing classes of the Google Mobile Ads SDK: loads succeed and shown ads run to their end.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace GoogleMobileAds.Api
+{
+    public static class MobileAds
+    {
+        public static void Initialize(string appId)
+        {
+        }
+    }
+
+    public class AdRequest
+    {
+        public class Builder
+        {
+            private readonly AdRequest _request = new AdRequest();
+
+            public Builder AddExtra(string key, string value)
+            {
+                _request.Extras[key] = value;
+                return this;
+            }
+
+            public Builder AddTestDevice(string deviceId)
+            {
+                _request.TestDevices.Add(deviceId);
+                return this;
+            }
+
+            public Builder TagForChildDirectedTreatment(bool tag)
+            {
+                _request.TagForChildDirectedTreatment = tag;
+                return this;
+            }
+
+            public AdRequest Build()
+            {
+                return _request;
+            }
+        }
+
+        public Dictionary<string, string> Extras { get; } = new Dictionary<string, string>();
+        public List<string> TestDevices { get; } = new List<string>();
+        public bool? TagForChildDirectedTreatment { get; private set; }
+    }
+
+    public class AdSize
+    {
+        public static readonly AdSize SmartBanner = new AdSize();
+    }
+
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message { get; set; }
+    }
+
+    public class CustomNativeEventArgs : EventArgs
+    {
+    }
+
+    public class Reward : EventArgs
+    {
+        public string Type { get; set; }
+        public double Amount { get; set; }
+    }
+
+    public class BannerView
+    {
+        private AdPosition _position;
+        private bool _destroyed;
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+        public AdRequest Request { get; private set; }
+
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+        {
+            _position = position;
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            Request = request;
+            AdsDispatcher.Post(() =>
+            {
+                if (!_destroyed)
+                {
+                    OnAdLoaded?.Invoke(this, EventArgs.Empty);
+                }
+            });
+        }
+
+        public void Show()
+        {
+            if (!_destroyed)
+            {
+                Debug.Log("Ads stand-in: banner shown (" + _position + ")");
+            }
+        }
+
+        public void Hide()
+        {
+        }
+
+        public void Destroy()
+        {
+            _destroyed = true;
+        }
+
+        public void SetPosition(AdPosition position)
+        {
+            _position = position;
+        }
+    }
+
+    public class InterstitialAd
+    {
+        private bool _destroyed;
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdClosed;
+
+        public AdRequest Request { get; private set; }
+
+        public InterstitialAd(string adUnitId)
+        {
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            Request = request;
+            AdsDispatcher.Post(() =>
+            {
+                if (!_destroyed)
+                {
+                    OnAdLoaded?.Invoke(this, EventArgs.Empty);
+                }
+            });
+        }
+
+        public void Show()
+        {
+            if (_destroyed)
+            {
+                return;
+            }
+
+            Debug.Log("Ads stand-in: interstitial shown");
+            AdsDispatcher.Post(() =>
+            {
+                if (!_destroyed)
+                {
+                    OnAdClosed?.Invoke(this, EventArgs.Empty);
+                }
+            });
+        }
+
+        public void Destroy()
+        {
+            _destroyed = true;
+        }
+    }
+
+    public class RewardBasedVideoAd
+    {
+        private bool _loaded;
+
+        public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdClosed;
+        public event EventHandler<Reward> OnAdRewarded;
+
+        public AdRequest Request { get; private set; }
+
+        private RewardBasedVideoAd()
+        {
+        }
+
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            Request = request;
+            _loaded = false;
+            AdsDispatcher.Post(() =>
+            {
+                _loaded = true;
+                OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            });
+        }
+
+        public bool IsLoaded()
+        {
+            return _loaded;
+        }
+
+        public void Show()
+        {
+            _loaded = false;
+            Debug.Log("Ads stand-in: rewarded video shown");
+            AdsDispatcher.Post(() =>
+            {
+                OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
+                AdsDispatcher.Post(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
+            });
+        }
+    }
+
+    // Runs the SDK's callbacks on a later frame, from one object kept across scenes.
+    internal class AdsDispatcher : MonoBehaviour
+    {
+        private static AdsDispatcher _instance;
+        private readonly List<Action> _queue = new List<Action>();
+
+        public static void Post(Action action)
+        {
+            if (_instance == null)
+            {
+                var go = new GameObject("GoogleMobileAds");
+                Object.DontDestroyOnLoad(go);
+                _instance = go.AddComponent<AdsDispatcher>();
+            }
+
+            _instance._queue.Add(action);
+        }
+
+        private void Update()
+        {
+            var actions = _queue.ToArray();
+            _queue.Clear();
+            foreach (var action in actions)
+            {
+                action();
+            }
+        }
+    }
+}
