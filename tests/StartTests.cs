@@ -13,12 +13,11 @@ namespace Tests
         [Fact]
         public void PlayerSceneStartsReadyOnTheFirstScreen()
         {
-            PlayerPrefs.DeleteAll();
-            GameScene.Start();
+            Play.Launch();
 
             Assert.True(Game.HasState(GameState.Initialized | GameState.Awakened | GameState.Ready));
             Assert.IsType<ScreenMain>(Game.UI.ActiveScreen);
-            Assert.Contains("[ScreenMain]", ConsolePlayer.Screen());
+            Assert.StartsWith("[ScreenMain]", Play.Screen);
             Assert.Empty(Engine.Errors);
         }
     }

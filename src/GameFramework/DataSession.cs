@@ -9,7 +9,7 @@ namespace GameFramework
     public abstract class DataSession : IGlobal
     {
         /// <summary>
-        /// The PlayerPrefs key; GameCore saves under the type name, so this must stay the same.
+        /// The PlayerPrefs key the core saves and loads the session under.
         /// </summary>
         public virtual string GetName()
         {

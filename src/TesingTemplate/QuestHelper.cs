@@ -12,7 +12,7 @@ namespace TesingTemplate
 
         public QuestHelper(GameObject obj)
         {
-            control = obj.GetComponentInChildren<T>();
+            control = obj.GetComponentInChildren<T>(true);
             canvas = obj.GetComponent<CanvasGroup>();
         }
     }

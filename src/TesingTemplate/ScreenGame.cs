@@ -73,7 +73,7 @@ namespace TesingTemplate
             config = Game.Get<GameConfig>();
             questImg = new QuestHelper<Image>(QuestImage);
             questText = new QuestHelper<Text>(QuestTitile);
-            timer = TimerObject.GetComponentInChildren<Text>();
+            timer = TimerObject.GetComponentInChildren<Text>(true);
 
             Variable.Deactivate();
 
