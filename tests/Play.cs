@@ -36,6 +36,11 @@ namespace Tests
             Assert.True(ConsolePlayer.Tap(label), "'" + label + "' is not on the screen:\n" + ConsolePlayer.Screen());
         }
 
+        public static void Back()
+        {
+            ConsolePlayer.Back();
+        }
+
         public static string Screen
         {
             get { return ConsolePlayer.Screen(); }
