@@ -169,9 +169,24 @@ namespace GoogleMobileAds.Api
 
     public class RewardBasedVideoAd
     {
+        private static RewardBasedVideoAd _instance;
+        private readonly AdsDispatcher _dispatcher = AdsDispatcher.Current;
         private bool _loaded;
 
-        public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
+        /// <summary>
+        /// One for each run of the engine, as the SDK has one for each run of the app.
+        /// </summary>
+        public static RewardBasedVideoAd Instance
+        {
+            get
+            {
+                if (_instance == null || !_instance._dispatcher)
+                {
+                    _instance = new RewardBasedVideoAd();
+                }
+                return _instance;
+            }
+        }
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -218,16 +233,24 @@ namespace GoogleMobileAds.Api
         private static AdsDispatcher _instance;
         private readonly List<Action> _queue = new List<Action>();
 
+        public static AdsDispatcher Current
+        {
+            get
+            {
+                if (_instance == null)
+                {
+                    var go = new GameObject("GoogleMobileAds");
+                    Object.DontDestroyOnLoad(go);
+                    _instance = go.AddComponent<AdsDispatcher>();
+                }
+
+                return _instance;
+            }
+        }
+
         public static void Post(Action action)
         {
-            if (_instance == null)
-            {
-                var go = new GameObject("GoogleMobileAds");
-                Object.DontDestroyOnLoad(go);
-                _instance = go.AddComponent<AdsDispatcher>();
-            }
-
-            _instance._queue.Add(action);
+            Current._queue.Add(action);
         }
 
         private void Update()

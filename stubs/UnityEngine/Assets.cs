@@ -29,18 +29,9 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public bool mute;
-        public float volume = 1;
-
-        public bool isPlaying { get; private set; }
 
         public void Play()
         {
-            isPlaying = clip != null;
-        }
-
-        public void Stop()
-        {
-            isPlaying = false;
         }
 
         public void PlayOneShot(AudioClip clip, float volumeScale = 1)

@@ -99,10 +99,6 @@ namespace UnityEngine
             }
         }
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public Transform transform { get { return (Transform)components[0]; } }
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return _active; } }
@@ -259,7 +255,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
@@ -316,11 +312,6 @@ namespace UnityEngine
         {
             get { return localRotation; }
             set { localRotation = value; }
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToList().GetEnumerator();
         }
     }
 

@@ -43,7 +43,6 @@ namespace UnityEngine
         }
 
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-        public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 
         public static Vector3 operator +(Vector3 a, Vector3 b)
         {
@@ -117,11 +116,9 @@ namespace UnityEngine
         }
 
         public static Color white { get { return new Color(1, 1, 1); } }
-        public static Color black { get { return new Color(0, 0, 0); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f); } }
         public static Color red { get { return new Color(1, 0, 0); } }
         public static Color green { get { return new Color(0, 1, 0); } }
-        public static Color clear { get { return new Color(0, 0, 0, 0); } }
     }
 
     public static class Random
@@ -137,8 +134,6 @@ namespace UnityEngine
         {
             return min + (float)_random.NextDouble() * (max - min);
         }
-
-        public static float value { get { return (float)_random.NextDouble(); } }
     }
 
     /// <summary>
