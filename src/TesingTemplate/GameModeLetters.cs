@@ -381,7 +381,7 @@ namespace TesingTemplate
 
 		void OnSelectChar(CharButton cb)
 		{
-			if (!listen)
+			if (!listen || !wordButtons.Exists(b => b.text == ' '))
 				return;
 
 			// listen blocks further taps until the move animation finishes.
