@@ -131,6 +131,14 @@ namespace Tests
             Play.Back();
             Play.Tap("Exclusion");
             Assert.IsType<ScreenGame>(Game.UI.ActiveScreen);
+            Assert.DoesNotContain("QuestImage:", Play.Screen);
+
+            Play.Back();
+            Play.Tap("VariableTime");
+
+            Assert.Contains("QuestImage: [", Play.Screen);
+            Assert.Contains("Time: 0:59", Play.Screen);
+            Assert.Empty(Engine.Errors);
         }
 
         [Theory]

@@ -272,6 +272,24 @@ namespace Tests
             Assert.Contains("Answers: 1 / 3", Play.Screen);
         }
 
+        [Theory]
+        [InlineData("ice cream", 9, -45f, -45f)]
+        [InlineData("ice cream sandwich", 10, 0f, -90f)]
+        public void LettersBreakALongNameOfSeveralWordsBeforeItsLongestWord(string name, int lineOne, float yOne, float yTwo)
+        {
+            Play.Launch();
+            var config = Game.Get<GameConfig>();
+            config.Params.MaxLetters = 99;
+            config.Words = new[] { new Word { Key = "long", Name = name, Quest = "quest_cat", Image = "cat", Complexity = 1 } };
+            Play.Tap("Easy");
+
+            Play.Tap("LettersLite");
+
+            var tiles = Game.UI.ActiveScreen.GetComponentsInChildren<CharButton>().Where(c => !c.name.StartsWith("Key"));
+            var y = tiles.Select(t => ((RectTransform)t.transform).anchoredPosition.y).ToArray();
+            Assert.Equal(Enumerable.Repeat(yOne, lineOne).Concat(Enumerable.Repeat(yTwo, name.Length - lineOne)), y);
+        }
+
         private static void Start(string mode, string complexity = "Easy", string culture = "")
         {
             Play.Launch(culture: culture);
