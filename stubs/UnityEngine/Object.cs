@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         internal bool destroyed;
 
-        public string name { get; set; }
+        public virtual string name { get; set; }
 
         public static implicit operator bool(Object o)
         {
@@ -41,11 +41,6 @@ namespace UnityEngine
         public override int GetHashCode()
         {
             return base.GetHashCode();
-        }
-
-        public override string ToString()
-        {
-            return name;
         }
 
         public static T Instantiate<T>(T original) where T : Object
@@ -124,7 +119,6 @@ namespace UnityEngine
         internal Component Attach(Component c)
         {
             c.gameObject = this;
-            c.name = name;
             components.Add(c);
             return c;
         }
@@ -170,6 +164,12 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
+
+        public override string name
+        {
+            get { return gameObject.name; }
+            set { gameObject.name = value; }
+        }
 
         public T GetComponent<T>()
         {
