@@ -68,20 +68,18 @@ namespace GoogleMobileAds.Api
         public double Amount { get; set; }
     }
 
-    public class BannerView
+    /// <summary>
+    /// What a banner and an interstitial share: a load that succeeds a frame later, unless the
+    /// ad was destroyed meanwhile.
+    /// </summary>
+    public abstract class AdView
     {
-        private AdPosition _position;
-        private bool _destroyed;
+        protected bool _destroyed;
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
         public AdRequest Request { get; private set; }
-
-        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
-        {
-            _position = position;
-        }
 
         public void LoadAd(AdRequest request)
         {
@@ -93,6 +91,21 @@ namespace GoogleMobileAds.Api
                     OnAdLoaded?.Invoke(this, EventArgs.Empty);
                 }
             });
+        }
+
+        public void Destroy()
+        {
+            _destroyed = true;
+        }
+    }
+
+    public class BannerView : AdView
+    {
+        private AdPosition _position;
+
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+        {
+            _position = position;
         }
 
         public void Show()
@@ -107,41 +120,18 @@ namespace GoogleMobileAds.Api
         {
         }
 
-        public void Destroy()
-        {
-            _destroyed = true;
-        }
-
         public void SetPosition(AdPosition position)
         {
             _position = position;
         }
     }
 
-    public class InterstitialAd
+    public class InterstitialAd : AdView
     {
-        private bool _destroyed;
-
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdClosed;
-
-        public AdRequest Request { get; private set; }
 
         public InterstitialAd(string adUnitId)
         {
-        }
-
-        public void LoadAd(AdRequest request)
-        {
-            Request = request;
-            AdsDispatcher.Post(() =>
-            {
-                if (!_destroyed)
-                {
-                    OnAdLoaded?.Invoke(this, EventArgs.Empty);
-                }
-            });
         }
 
         public void Show()
@@ -159,11 +149,6 @@ namespace GoogleMobileAds.Api
                     OnAdClosed?.Invoke(this, EventArgs.Empty);
                 }
             });
-        }
-
-        public void Destroy()
-        {
-            _destroyed = true;
         }
     }
 
