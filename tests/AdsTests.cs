@@ -156,10 +156,21 @@ namespace Tests
             Assert.Equal(0, Count(hidden, Banner));
         }
 
-        [Fact]
-        public void DisableStopsBannersAndInterstitialsButNotRewardedVideos()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void DisableStopsBannersAndInterstitialsButNotRewardedVideos(bool bannerOnStart)
         {
-            Play.Launch();
+            if (bannerOnStart)
+            {
+                Play.Launch();
+            }
+            else
+            {
+                Play.Launch(culture: "de-DE");
+                Data.ShowBannerOnStart = false;
+                Play.Tap("Accept");
+            }
             Game.Events.Send(new EventAdsDisable());
 
             var log = Play.Log(() =>
@@ -173,6 +184,7 @@ namespace Tests
             Assert.Equal(0, Count(log, Banner));
             Assert.Equal(0, Count(log, Interstitial));
             Assert.Equal(1, Count(log, Rewarded));
+            Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));
         }
 
         [Theory]

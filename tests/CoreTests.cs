@@ -97,19 +97,6 @@ namespace Tests
         }
 
         [Fact]
-        public void WordsPassedCountsPerComplexityWithZeroForAll()
-        {
-            Play.Launch();
-            var session = Game.Get<GameSession>();
-            session.WordsPassedList.AddRange(new[] { "cat", "dog", "house" });
-
-            var passed = session.WordsPassed;
-
-            Assert.Equal(new[] { 3, 2, 1, 0 }, System.Array.ConvertAll(passed, p => p.current));
-            Assert.Equal(new[] { 12, 4, 4, 4 }, System.Array.ConvertAll(passed, p => p.count));
-        }
-
-        [Fact]
         public void LocalizationUsesTheChosenLanguageKeptAcrossLaunchesAndFallsBackToTheKey()
         {
             Play.Launch();

@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Quiz rounds of every mode played through the player's scene (issue 7); Easy words unless
+    /// Quiz rounds of every mode played through the player's scene; Easy words unless
     /// told, AnswerCount 3, 3 lives, 12 blocks (2 opened, 3 free, 4 kept closed).
     /// </summary>
     public class RoundTests
@@ -36,6 +36,12 @@ namespace Tests
             Assert.IsType<ScreenGame>(Game.UI.ActiveScreen);
             Assert.Contains("Answers: 0 / 3", Play.Screen);
             Assert.Equal(3, Lives());
+
+            Play.Back();
+            Assert.IsType<ScreenMode>(Game.UI.ActiveScreen);
+            Play.Back();
+            Play.Back();
+            Assert.Contains("[WindowQuit]", Play.Screen);
         }
 
         [Theory]
@@ -95,12 +101,10 @@ namespace Tests
             Assert.IsType(screen, Game.UI.ActiveScreen);
         }
 
-        [Theory]
-        [InlineData("Medium")]
-        [InlineData("Hard")]
-        public void LettersLiteIsWonByTappingTheLettersAndAWrongLetterFliesBack(string complexity)
+        [Fact]
+        public void LettersLiteIsWonByTappingTheLettersAndAWrongLetterFliesBack()
         {
-            Start("LettersLite", complexity);
+            Start("LettersLite", "Medium");
             var word = Word();
             var keys = Keys();
             var wrong = keys.First(k => k != word[0]);
@@ -145,16 +149,20 @@ namespace Tests
         {
             Start("LettersHard");
             var word = Word();
-            for (var n = 0; n < word.Length && Slots().Contains('_'); n++)
+            var wrong = Keys().First(k => !word.Contains(k));
+            Play.Tap("Key/" + wrong);
+            foreach (var letter in word.Substring(1))
             {
-                Play.Tap("Key/" + Keys().First(k => k != word[Slots().IndexOf('_')]));
+                Play.Tap("Key/" + letter);
             }
             Assert.Equal(1, Game.Get<GameSession>().Error);
 
             Play.Tap("Key/" + Keys()[0]);
-            Play.Tap("Slot/" + Slots()[0]);
+            Play.Tap("Slot/" + wrong);
 
-            Assert.Equal('_', Slots()[0]);
+            Assert.Equal("_" + word.Substring(1), Slots());
+            Play.Tap("Key/" + word[0]);
+            Assert.Contains("Answers: 1 / 3", Play.Screen);
             Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));
         }
 

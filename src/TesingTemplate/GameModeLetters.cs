@@ -444,7 +444,7 @@ namespace TesingTemplate
 
 			// Once every slot is filled, the answer is built from all tiles and sent. listen stays
 			// false until OnFailed sets it again.
-			if (index >= wordButtons.Count)
+			if (!wordButtons.Exists(b => b.text == ' '))
 			{
 				listen = false;
 

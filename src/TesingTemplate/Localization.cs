@@ -5,8 +5,8 @@ using UnityEngine;
 namespace TesingTemplate
 {
 	/// <summary>
-	/// Texts by key from Resources/Localization/&lt;language&gt;.txt (lines key=value). A key missing
-	/// in the current language falls back to the first language of the config, then to the key.
+	/// Texts by key from Resources/Localization/&lt;language&gt;.txt (lines key=value). A missing key
+	/// gives the key.
 	/// </summary>
 	public static class Localization
 	{
@@ -34,7 +34,7 @@ namespace TesingTemplate
 		public static string Get(string key)
 		{
 			string value;
-			if (Table(language).TryGetValue(key, out value) || Table(DefaultLanguage()).TryGetValue(key, out value))
+			if (Table(language).TryGetValue(key, out value))
 			{
 				return value;
 			}

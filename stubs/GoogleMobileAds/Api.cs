@@ -64,8 +64,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type { get; set; }
-        public double Amount { get; set; }
     }
 
     /// <summary>
@@ -206,7 +204,7 @@ namespace GoogleMobileAds.Api
             Debug.Log("Ads stand-in: rewarded video shown");
             AdsDispatcher.Post(() =>
             {
-                OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
+                OnAdRewarded?.Invoke(this, new Reward());
                 AdsDispatcher.Post(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
             });
         }

@@ -155,17 +155,6 @@ namespace UnityEngine
             return JsonConvert.SerializeObject(obj, _settings);
         }
 
-        public static T FromJson<T>(string json)
-        {
-            if (typeof(ScriptableObject).IsAssignableFrom(typeof(T)))
-            {
-                var so = ScriptableObject.CreateInstance(typeof(T));
-                FromJsonOverwrite(json, so);
-                return (T)(object)so;
-            }
-            return JsonConvert.DeserializeObject<T>(json, _settings);
-        }
-
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
             JsonConvert.PopulateObject(json, objectToOverwrite, _settings);

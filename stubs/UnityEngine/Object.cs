@@ -143,11 +143,6 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
-        public T[] GetComponents<T>()
-        {
-            return components.OfType<T>().ToArray();
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
@@ -228,10 +223,11 @@ namespace UnityEngine
 
         public void StopCoroutine(Coroutine routine)
         {
-            if (routine != null)
+            if (routine == null)
             {
-                routine.done = true;
+                throw new NullReferenceException("routine is null");
             }
+            routine.done = true;
         }
 
         public void StopCoroutine(string methodName)
@@ -247,11 +243,6 @@ namespace UnityEngine
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
             so.name = type.Name;
             return so;
-        }
-
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
         }
     }
 

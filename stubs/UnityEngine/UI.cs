@@ -77,11 +77,6 @@ namespace UnityEngine.Events
             _calls.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            _calls.Remove(call);
-        }
-
         public void Invoke()
         {
             foreach (var call in _calls.ToArray())
@@ -100,11 +95,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             _calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            _calls.Remove(call);
         }
 
         public void Invoke(T0 arg0)

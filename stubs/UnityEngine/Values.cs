@@ -64,11 +64,6 @@ namespace UnityEngine
             t = Math.Clamp(t, 0f, 1f);
             return a + (b - a) * t;
         }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ", " + z + ")";
-        }
     }
 
     [Serializable]
@@ -128,11 +123,6 @@ namespace UnityEngine
         public static int Range(int min, int max)
         {
             return max <= min ? min : _random.Next(min, max);
-        }
-
-        public static float Range(float min, float max)
-        {
-            return min + (float)_random.NextDouble() * (max - min);
         }
     }
 

@@ -312,7 +312,7 @@ namespace GameFramework.Ads
         public void HideBanner()
         {
             Debug.Log("#Ads: Banner process STOP");
-            _handle.StopCoroutine(_bannerProcess);
+            if (_bannerProcess != null) _handle.StopCoroutine(_bannerProcess);
             _banner = AdState.Closed;
 
             foreach (var e in _data.Networks)

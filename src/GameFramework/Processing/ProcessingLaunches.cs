@@ -1,7 +1,7 @@
 namespace GameFramework.Processing
 {
     /// <summary>
-    /// Kept by the core for the launches; nothing reads a launch count.
+    /// A global object the core creates at start and keeps across scene changes.
     /// </summary>
     public class ProcessingLaunches : IGlobal
     {

@@ -120,7 +120,8 @@ namespace GameFramework.UI
 
         /// <summary>
         /// Going back doesn't make the screen remember the one it leaves, so the chain of
-        /// previous screens unwinds.
+        /// previous screens unwinds. A screen shown again while it is still on that chain keeps
+        /// its own way back, so the chain never loops.
         /// </summary>
         private void ShowScreen(ScreenBase screen, bool remember)
         {
@@ -128,7 +129,9 @@ namespace GameFramework.UI
 
             var previous = ActiveScreen;
             ActiveScreen = screen;
-            if (remember)
+            var back = previous;
+            while (back != null && back != screen) back = back.PreviousScreen;
+            if (remember && back == null)
             {
                 screen.PreviousScreen = previous;
             }
