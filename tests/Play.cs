@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using GameFramework;
 using Player;
 using TesingTemplate;
@@ -66,15 +65,7 @@ namespace Tests
 
         public static T Field<T>(object target, string name)
         {
-            for (var t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null)
-                {
-                    return (T)f.GetValue(target);
-                }
-            }
-            throw new MissingFieldException(target.GetType().Name, name);
+            return (T)GameScene.Field(target.GetType(), name).GetValue(target);
         }
 
         /// <summary>

@@ -44,7 +44,7 @@ namespace TesingTemplate
 		public GameLinks Links;
 		public DataMoreApp[] MoreApps;
 		/// <summary>
-		/// The first one is the default and the fallback.
+		/// The first one is the default.
 		/// </summary>
 		public Language[] Languages;
 	}
