@@ -273,8 +273,15 @@ namespace Tests
             Data.RewardedAward = 3;
             var listener = Listen();
             var calls = new List<(bool, int)>();
+            // Handlers of a request that timed out, or that came while a video was shown, are not kept.
+            var networks = Data.Networks;
+            Data.Networks = new AdsNetwork[0];
+            Game.Ads.ShowRewarded((success, award) => calls.Add((success, -1)));
+            Engine.Run(Data.RewardedTimeout + 1);
+            Data.Networks = networks;
 
             Game.Ads.ShowRewarded((success, award) => calls.Add((success, award)));
+            Game.Ads.ShowRewarded((success, award) => calls.Add((success, -2)));
             Assert.Empty(calls);
             Engine.Run(1);
             Game.Ads.ShowRewarded(null);

@@ -245,7 +245,6 @@ namespace TesingTemplate
 			}
 
 			ReplaceAnswerButton();
-			listen = true;
 		}
 
 		bool IsSymbols(char c)

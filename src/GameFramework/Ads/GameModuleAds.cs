@@ -496,12 +496,13 @@ namespace GameFramework.Ads
             _interstitail = AdState.Shown;
             Game.Events.Send(new EventAdsFullscreen(true, EventAdsFullscreen.Type.Interstitial));
             // The fullscreen-end event and the delay follow only after the network reports the
-            // close.
-            while (_interstitail != AdState.Closed)
+            // close; once ads are disabled the end event alone is sent.
+            while (_interstitail == AdState.Shown)
             {
                 yield return null;
             }
             Game.Events.Send(new EventAdsFullscreen(false, EventAdsFullscreen.Type.Interstitial));
+            if (_interstitail == AdState.Disable) yield break;
 
             Debug.Log("#Ads: Interstitial process WAIT DELAY");
 
@@ -583,10 +584,10 @@ namespace GameFramework.Ads
         {
             Debug.Log("#Ads: Request Rewarded Video");
 
-            if (callback != null)
+            if (callback != null && _rewarded == AdState.Ready)
             {
-                // Handlers are added even when no video can start now. They stay attached until
-                // the next rewarded close.
+                // Handlers are added only when a video can start now. They stay attached until
+                // the next rewarded close, or are dropped when no video is found in time.
                 _rewardedCallback += callback;
             }
 
@@ -655,6 +656,7 @@ namespace GameFramework.Ads
                 if (Time.unscaledTime > timeOut)
                 {
                     _rewarded = AdState.Ready;
+                    _rewardedCallback = (success, award) => { };
                     Debug.Log("#Ads: Rewarded process BREAK");
                     yield break;
                 }

@@ -64,7 +64,11 @@ namespace GameFramework.Ads.Networks
         {
             get
             {
+#if UNITY_IOS
+                return _iosKeys;
+#else
                 return _androidKeys;
+#endif
             }
         }
 
