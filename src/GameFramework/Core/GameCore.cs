@@ -148,13 +148,13 @@ namespace GameFramework.Core
             var obj = Get<T>();
             if (obj != null)
             {
-                return (T)obj;
+                return obj;
             }
 
             obj = new T();
             InitializeObject(obj);
 
-            return (T)obj;
+            return obj;
         }
 
         public object Add(object obj)

@@ -94,9 +94,7 @@ namespace GameFramework.Ads.Networks
                 builder.TagForChildDirectedTreatment(true);
             }
 
-            var request = builder.Build();
-
-            return request;
+            return builder.Build();
         }
 
         /// <summary>
