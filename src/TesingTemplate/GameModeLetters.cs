@@ -184,15 +184,15 @@ namespace TesingTemplate
 
 				if (needCreateNewLine && i >= charLineCount)
 				{
-					RectTransform length = charbtn.transform as RectTransform;
-					lineTwo.Add(charbtn.transform as RectTransform);
-					widhTwo += length.rect.width + LetterSpacing;
+					RectTransform rect = charbtn.transform as RectTransform;
+					lineTwo.Add(rect);
+					widhTwo += rect.rect.width + LetterSpacing;
 				}
 				else
 				{
-					RectTransform length = charbtn.transform as RectTransform;
-					lineOne.Add(length);
-					widhOne += length.rect.width + LetterSpacing;
+					RectTransform rect = charbtn.transform as RectTransform;
+					lineOne.Add(rect);
+					widhOne += rect.rect.width + LetterSpacing;
 				}
 				wordSymbols.Add(charbtn);
 			}

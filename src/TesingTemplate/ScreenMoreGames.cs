@@ -19,8 +19,8 @@ namespace TesingTemplate
 			var config = Game.Get<GameConfig>();
 			foreach (var item in config.MoreApps)
 			{
-				var i = pool.Get<MoreGamesButton>();
-				i.Set(item);
+				var button = pool.Get<MoreGamesButton>();
+				button.Set(item);
 			}
 		}
 	}

@@ -21,8 +21,8 @@ namespace TesingTemplate
             {
                 if (w.Complexity == c || c==0)
                 {
-                    var t = pool.Get<TableItem>();
-                    t.word = w;
+                    var item = pool.Get<TableItem>();
+                    item.word = w;
                 }
             }
         }
