@@ -584,17 +584,17 @@ namespace GameFramework.Ads
         {
             Debug.Log("#Ads: Request Rewarded Video");
 
-            if (callback != null && _rewarded == AdState.Ready)
-            {
-                // Handlers are added only when a video can start now. They stay attached until
-                // the next rewarded close, or are dropped when no video is found in time.
-                _rewardedCallback += callback;
-            }
-
             if (_rewarded != AdState.Ready)
             {
                 Debug.Log("#Ads: Request Rewarded Video BREAK (not ready)");
                 return;
+            }
+
+            if (callback != null)
+            {
+                // Handlers are added only when a video can start now. They stay attached until
+                // the next rewarded close, or are dropped when no video is found in time.
+                _rewardedCallback += callback;
             }
 
             _handle.StartCoroutine(RewardedProcess(_data.RewardedTimeout));
